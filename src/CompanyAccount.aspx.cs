@@ -8,7 +8,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Microsoft.Web.UI;
 using System.Data.SqlClient;
 using System.IO;
 using System.Collections.ObjectModel;
@@ -23,19 +22,6 @@ public partial class CompanyAccount : System.Web.UI.Page
     ReadOnlyCollection<TimeZoneInfo> timeZones;
     
     
-    #region ---------  Member Properties  ------------
-    
-    new protected DefaultProfile Profile
-    {
-        get { return (DefaultProfile)Context.Profile; }
-    }
-
-    new protected ASP.global_asax ApplicationInstance
-    {
-        get { return (ASP.global_asax)Context.ApplicationInstance; }
-    }
-    
-    #endregion
     
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -1,0 +1,6 @@
+namespace NORROZA
+{
+    public class GlobalDateTime
+    {
+    }
+}
