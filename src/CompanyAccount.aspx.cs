@@ -580,7 +580,7 @@ public partial class CompanyAccount : System.Web.UI.Page
             dvcd.DataSource = ds;
 
             string txtSplit = drExamID.SelectedItem.Text.Substring(0, drExamID.SelectedItem.Text.IndexOf(","));
-            string ExamSlot = drExamID.SelectedItem.Text.Substring(drExamID.SelectedItem.Text.IndexOf(",") + 1, drExamID.SelectedItem.Text.IndexOf(","));
+            string ExamSlot = drExamID.SelectedItem.Text.Substring(drExamID.SelectedItem.Text.IndexOf(",") + 1, drExamID.SelectedItem.Text.LastIndexOf(",") - drExamID.SelectedItem.Text.IndexOf(",") - 1);
             string ComUid = drExamID.SelectedItem.Text.Substring(drExamID.SelectedItem.Text.LastIndexOf(",") + 1);
             htw.WriteLine("<font color=red>Back Up Of Table Exam_SelectedCandidate(Result Of Online Exam)</font>" + "<br>" + "<b>" + "<font color=blue>" + "Company ID:" + ComUid + ", Exam ID:" + txtSplit + ", Slot No:" + ExamSlot + "</font>" + "</b>" + "<br>" + "Backup Time:" + DateTime.Now.ToString("dddd, MMMM dd, yyyy h:mm tt"));
 
