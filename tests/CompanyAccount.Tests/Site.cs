@@ -39,22 +39,17 @@ public class Site : IDisposable
         return dir;
     }
 
-    public static int Sql(string sql, params object[] values)
-    {
-        using var con = new SqlConnection(ConnectionString);
-        con.Open();
-        var cmd = new SqlCommand(sql, con);
-        for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
-        return cmd.ExecuteNonQuery();
-    }
+    public static int Sql(string sql, params object[] values) => Run(sql, values, cmd => cmd.ExecuteNonQuery());
 
-    public static object Scalar(string sql, params object[] values)
+    public static object Scalar(string sql, params object[] values) => Run(sql, values, cmd => cmd.ExecuteScalar());
+
+    static T Run<T>(string sql, object[] values, Func<SqlCommand, T> run)
     {
         using var con = new SqlConnection(ConnectionString);
         con.Open();
         var cmd = new SqlCommand(sql, con);
         for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
-        return cmd.ExecuteScalar();
+        return run(cmd);
     }
 
     // A company with its login row, as the portal's registration leaves it.
