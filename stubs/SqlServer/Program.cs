@@ -26,7 +26,7 @@ static class Program
                 foreach (string batch in Regex.Split(File.ReadAllText(script), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
                 {
                     if (batch.Trim() == "") continue;
-                    try { Run(setup, batch, new Dictionary<string, object>(), null); }
+                    try { Run(setup, batch, new Dictionary<string, object>(), out _); }
                     catch (SqliteException ex) { Console.Error.WriteLine($"{script}: {ex.Message}"); return 1; }
                 }
         }
@@ -48,7 +48,6 @@ static class Program
         con.CreateCollation("SQLSRV", (x, y) => string.Compare(x.TrimEnd(' '), y.TrimEnd(' '), StringComparison.OrdinalIgnoreCase));
         con.CreateFunction("getdate", () => Text(DateTime.Now), isDeterministic: false);
         con.CreateFunction("convert", (string type, string value, long style) => Convert(type, value, style));
-        con.CreateFunction("convert", (string type, string value) => Convert(type, value, 0));
         con.CreateFunction("datediff", (string part, string start, string end) =>
         {
             if (!Regex.IsMatch(part, "^(dd|d|day)$", RegexOptions.IgnoreCase)) throw new NotSupportedException("datediff " + part);
@@ -60,10 +59,8 @@ static class Program
 
     static string Convert(string type, string value, long style)
     {
-        if (!type.Equals("datetime", StringComparison.OrdinalIgnoreCase)) throw new NotSupportedException("convert to " + type);
-        if (value == null) return null;
-        if (style == 103) return Text(DateTime.ParseExact(value.Trim(), "d/M/yyyy", CultureInfo.InvariantCulture));
-        return Text(Parse(value));
+        if (!type.Equals("datetime", StringComparison.OrdinalIgnoreCase) || style != 103) throw new NotSupportedException($"convert({type}, …, {style})");
+        return value == null ? null : Text(DateTime.ParseExact(value.Trim(), "d/M/yyyy", CultureInfo.InvariantCulture));
     }
 
     static string Text(DateTime value) => value.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
@@ -92,11 +89,12 @@ static class Program
     }
 
     // Runs one batch; returns its result sets and the rows that it changed (-1 when none were written).
-    static List<Result> Run(SqliteConnection con, string sql, Dictionary<string, object> parameters, List<int> counts)
+    static List<Result> Run(SqliteConnection con, string sql, Dictionary<string, object> parameters, out int changed)
     {
         Match proc = Regex.Match(sql, @"^\s*CREATE\s+PROC(?:EDURE)?\s+(?:dbo\.)?(\w+)[\s\S]*?\bAS\s+(?:BEGIN\b([\s\S]*)\bEND\s*$|([\s\S]*))", RegexOptions.IgnoreCase);
         if (proc.Success)
         {
+            changed = -1;
             procedures[proc.Groups[1].Value] = proc.Groups[2].Success ? proc.Groups[2].Value : proc.Groups[3].Value;
             return new List<Result>();
         }
@@ -122,21 +120,19 @@ static class Program
                 }
                 results.Add(result);
             } while (reader.NextResult());
-            counts?.Add(reader.RecordsAffected);
+            changed = reader.RecordsAffected;
         }
         return results;
     }
 
-    const byte IntN = 0x26, FloatN = 0x6D, DateTimeN = 0x6F, NVarChar = 0xE7;
+    const byte IntN = 0x26, DateTimeN = 0x6F, NVarChar = 0xE7;
 
     // A column's TDS type: from its declared type, or for an expression the type of its first value.
     static byte TypeOf(string declared)
     {
         declared = declared.ToLowerInvariant();
         if (declared.Contains("date")) return DateTimeN;
-        if (declared.Contains("int")) return IntN;
-        if (declared.Contains("real") || declared.Contains("float")) return FloatN;
-        return NVarChar;
+        return declared.Contains("int") ? IntN : NVarChar;
     }
 
     static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 }; // SQL_Latin1_General_CP1_CI_AS
@@ -166,7 +162,6 @@ static class Program
                     case 0x01: Batch(c, Encoding.Unicode.GetString(message, Headers(message), message.Length - Headers(message)), w); break;
                     case 0x03: Rpc(c, message, w); break;
                     case 0x0E: TransactionRequest(c, message, w); break;
-                    case 0x06: w.Done(0xFD, 0x20, 0, 0); break;
                     default: throw new NotSupportedException($"TDS message type {type}");
                 }
                 Send(c, w.ToArray());
@@ -283,18 +278,14 @@ static class Program
                 int n = r.ReadByte();
                 return n == 0 ? null : n == 1 ? r.ReadByte() : n == 2 ? r.ReadInt16() : n == 4 ? r.ReadInt32() : (object)r.ReadInt64();
             }
-            case 0x68: // BITN
-                r.ReadByte();
-                return r.ReadByte() == 0 ? null : (object)(r.ReadByte() != 0);
             case 0x6F: // DATETIMN
             {
                 r.ReadByte();
                 int n = r.ReadByte();
                 if (n == 0) return null;
-                if (n == 4) return Text(new DateTime(1900, 1, 1).AddDays(r.ReadUInt16()).AddMinutes(r.ReadUInt16()));
                 return Text(new DateTime(1900, 1, 1).AddDays(r.ReadInt32()).AddMilliseconds(Math.Round(r.ReadUInt32() * 10 / 3.0)));
             }
-            case 0xE7: case 0xEF: case 0xA7: case 0xAF: // NVARCHAR, NCHAR, VARCHAR, CHAR
+            case 0xE7: case 0xA7: // NVARCHAR, VARCHAR
             {
                 int max = r.ReadUInt16();
                 r.ReadBytes(5);
@@ -302,7 +293,7 @@ static class Program
                 int n = r.ReadUInt16();
                 if (n == 0xFFFF) return null;
                 byte[] bytes = r.ReadBytes(n);
-                return (type == 0xE7 || type == 0xEF ? Encoding.Unicode : Encoding.Latin1).GetString(bytes);
+                return (type == 0xE7 ? Encoding.Unicode : Encoding.Latin1).GetString(bytes);
             }
             default: throw new NotSupportedException($"parameter type 0x{type:X2}");
         }
@@ -313,13 +304,13 @@ static class Program
         byte done = rpc ? (byte)0xFF : (byte)0xFD;
         try
         {
-            List<int> counts = new List<int>();
-            foreach (Result result in Run(c.Db, sql, parameters, counts))
+            List<Result> results = Run(c.Db, sql, parameters, out int changed);
+            foreach (Result result in results)
             {
                 w.Result(result);
                 w.Done(done, 0x11, 0xC1, result.Rows.Count);
             }
-            if (counts.Count > 0 && counts[0] >= 0) w.Done(done, (ushort)(rpc ? 0x11 : 0x10), 0xC5, counts[0]);
+            if (changed >= 0) w.Done(done, (ushort)(rpc ? 0x11 : 0x10), 0xC5, changed);
             else if (!rpc) w.Done(0xFD, 0, 0, 0);
         }
         catch (Exception ex)
@@ -414,7 +405,6 @@ static class Program
             switch (type)
             {
                 case IntN: U8(4); U32(System.Convert.ToInt32(v, CultureInfo.InvariantCulture)); break;
-                case FloatN: U8(8); Bytes(BitConverter.GetBytes(System.Convert.ToDouble(v, CultureInfo.InvariantCulture))); break;
                 case DateTimeN:
                     DateTime d = Parse(System.Convert.ToString(v, CultureInfo.InvariantCulture));
                     U8(8); U32((d.Date - new DateTime(1900, 1, 1)).Days); U32((int)Math.Round(d.TimeOfDay.TotalMilliseconds * 0.3));
