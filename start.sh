@@ -10,6 +10,7 @@ trap 'exit 143' INT TERM
 
 dotnet build "$root/stubs/SqlServer" -c Release -v q -nologo >"$run/build.log" || { cat "$run/build.log"; exit 1; }
 dotnet "$root/stubs/SqlServer/bin/Release/net10.0/SqlServer.dll" 14330 "$root/src/App_Data/schema.sql" "$@" &
+standin=$!
 
 MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$root/src" /socket=tcp:127.0.0.1:9000 >"$run/mono.log" 2>&1 &
 
@@ -39,6 +40,7 @@ nginx -p "$run" -c "$run/nginx.conf" 2>/dev/null &
 
 # The first request compiles the page: without a company ID it redirects to Home.aspx.
 for _ in $(seq 120); do
+    kill -0 $standin 2>/dev/null || { echo "the SQL Server stand-in stopped"; exit 1; }
     code=$(curl -s -o /dev/null -w '%{http_code}' http://127.0.0.1:8080/CompanyAccount.aspx || true)
     [ "$code" = 302 ] && (echo >/dev/tcp/127.0.0.1/14330) 2>/dev/null && break
     sleep 1
