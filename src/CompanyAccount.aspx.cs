@@ -472,8 +472,9 @@ public partial class CompanyAccount : System.Web.UI.Page
         try
         {
             SCon.Open();
-            string SelectExamID = "select b.ExamID+','+Substring(b.SlotNo,1,6)+','+a.ComUid A from JobExamDetails a ,Exam_SlotWiseExamDetails b where b.SlotStatus=1 and a.ExamID=b.ExamID";
+            string SelectExamID = "select b.ExamID+','+Substring(b.SlotNo,1,6)+','+a.ComUid A from JobExamDetails a ,Exam_SlotWiseExamDetails b where b.SlotStatus=1 and a.ExamID=b.ExamID and a.ComUid=@ComUid";
             SCmd = new SqlCommand(SelectExamID, SCon);
+            SCmd.Parameters.AddWithValue("@ComUid", Session["comuid"].ToString());
             da = new SqlDataAdapter();
             da.SelectCommand = SCmd;
             ds = new DataSet();
@@ -505,7 +506,8 @@ public partial class CompanyAccount : System.Web.UI.Page
 
         try
         {
-            da = new SqlDataAdapter("select * from Exam_SelectedCandidate", SCon);
+            da = new SqlDataAdapter("select * from Exam_SelectedCandidate where ExamID=@ExamID", SCon);
+            da.SelectCommand.Parameters.AddWithValue("@ExamID", drExamID.SelectedItem.Text.Substring(0, drExamID.SelectedItem.Text.IndexOf(",")));
             ds = new DataSet();
             da.Fill(ds);
         }
@@ -1565,6 +1567,11 @@ public partial class CompanyAccount : System.Web.UI.Page
                         //Exam Already Started(Primary Key Constraint With Error Number 2627
                         Label1.Visible = true;
                         Label1.Text = "&nbsp;Exam Already Started Or Exam Going On&nbsp;";
+                    }
+                    else
+                    {
+                        Label1.Visible = true;
+                        Label1.Text = SQLex.Message.ToString();
                     }
 
                 }

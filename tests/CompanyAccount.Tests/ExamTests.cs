@@ -114,6 +114,9 @@ public class ExamTests
         string exam = Site.Exam(company, "6", length: 9);
         Site.Sql("insert into Exam_SlotWiseExamDetails (ExamID, SlotNo, SlotStartTime, SlotEndTime, SlotStatus) values (@p0, @p1, @p2, @p2, '1')", exam, Slot, DateTime.Now);
         string item = $"{exam},Slot 1,{company}";
+        string other = Site.Exam(Site.Company("Other Co"), "6", length: 9);
+        Site.Sql("insert into Exam_SlotWiseExamDetails (ExamID, SlotNo, SlotStartTime, SlotEndTime, SlotStatus) values (@p0, @p1, @p2, @p2, '1')", other, Slot, DateTime.Now);
+        Site.Sql("insert into Exam_SelectedCandidate (ExamID, CandidateID) values (@p0, 'OTHERCAND')", other);
         var formats = new Dictionary<string, string> { ["Word"] = "application/vnd.ms-word", ["Excel"] = "application/vnd.ms-excel", ["HTML"] = "application/octet-stream" };
         var files = new Dictionary<string, string> { ["Word"] = "doc", ["Excel"] = "xls", ["HTML"] = "html" };
         foreach (var format in formats)
@@ -121,11 +124,13 @@ public class ExamTests
             Site.Sql("insert into Exam_SelectedCandidate (ExamID, CandidateID) values (@p0, 'CAND1')", exam);
             var page = new Browser().Open(company).PostBack("lnkBackUpExamResult");
             Assert.Contains($"<option value=\"{item}\">", page.Options("drExamID"));
+            Assert.DoesNotContain(other, page.Options("drExamID"));
             page.PostBack("drp_backupformat", ("drExamID", item), ("drp_backupformat", format.Key));
             Assert.Equal(format.Value, page.Response.Content.Headers.ContentType.MediaType);
             Assert.Equal("Exam_SelectedCandidate." + files[format.Key], page.Response.Content.Headers.ContentDisposition.FileName);
             Assert.Contains($"Company ID:{company}, Exam ID:{exam}, Slot No:Slot 1</font>", page.Body);
             Assert.Contains("<td>CAND1</td>", page.Body);
+            Assert.DoesNotContain("OTHERCAND", page.Body);
             Assert.Equal(0, Site.Scalar("select count(*) from Exam_SelectedCandidate where ExamID=@p0", exam));
         }
 
