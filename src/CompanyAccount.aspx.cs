@@ -25,8 +25,6 @@ public partial class CompanyAccount : System.Web.UI.Page
     
     protected void Page_Load(object sender, EventArgs e)
     {
-        #region   1------------------
-        
         lblExaminationControls.Enabled = false;
         lnkExaminationControls.Enabled = false;
         lnkMailingSystem.Enabled = false;
@@ -40,10 +38,7 @@ public partial class CompanyAccount : System.Web.UI.Page
         lnkViewCandidateDetails.ForeColor = System.Drawing.Color.LightGray;
         lnkStopReceivingApplication.ForeColor = System.Drawing.Color.LightGray;
         lnkViewExamResult.ForeColor = System.Drawing.Color.LightGray;
-        
-        #endregion
-        
-        #region--- 2 -----------
+
         if (Page.Request.QueryString["a"] != null)
         {
             Session["comuid"] = Page.Request.QueryString["a"].ToString();
@@ -65,9 +60,6 @@ public partial class CompanyAccount : System.Web.UI.Page
         {
             Response.Redirect("Home.aspx");
         }
-        
-        
-       #endregion
     }
 
     
@@ -1217,7 +1209,6 @@ public partial class CompanyAccount : System.Web.UI.Page
 
     void ViewSlotNumbers()
     {
-        #region 2  ---------------
         if (drAllExamID.SelectedIndex != 0)
         {
             string myConnectionCommon = GlobalConnection.common();
@@ -1268,8 +1259,6 @@ public partial class CompanyAccount : System.Web.UI.Page
             Label1.Visible = true;
             Label1.Text = "&nbsp;Select Exam ID&nbsp;";
         }
-
-        #endregion
 
 }
 
