@@ -41,7 +41,7 @@ public partial class CompanyAccount : System.Web.UI.Page
 
         if (Page.Request.QueryString["a"] != null)
         {
-            Session["comuid"] = Page.Request.QueryString["a"].ToString();
+            Session["comuid"] = Page.Request.QueryString["a"];
         }
 
         if (Session["comuid"] != null)
@@ -318,7 +318,7 @@ public partial class CompanyAccount : System.Web.UI.Page
         catch (Exception ex)
         {
             Label1.Visible = true;
-            Label1.Text = ex.Message.ToString();
+            Label1.Text = ex.Message;
         }
         finally
         {
@@ -352,7 +352,7 @@ public partial class CompanyAccount : System.Web.UI.Page
         catch (Exception ex)
         {
             Label1.Visible = true;
-            Label1.Text = ex.Message.ToString();
+            Label1.Text = ex.Message;
         }
         finally
         {
@@ -505,7 +505,7 @@ public partial class CompanyAccount : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            Label1.Text = ex.Message.ToString();
+            Label1.Text = ex.Message;
             Label1.Visible = true;
         }
         finally
@@ -549,7 +549,7 @@ public partial class CompanyAccount : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            Label1.Text = ex.Message.ToString();
+            Label1.Text = ex.Message;
             Label1.Visible = true;
         }
         finally
@@ -606,7 +606,7 @@ public partial class CompanyAccount : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            Label1.Text = ex.Message.ToString();
+            Label1.Text = ex.Message;
             Label1.Visible = true;
         }
     }
@@ -657,7 +657,7 @@ public partial class CompanyAccount : System.Web.UI.Page
             catch (Exception ex)
             {
                 Label1.Visible = true;
-                Label1.Text = ex.Message.ToString();
+                Label1.Text = ex.Message;
             }
             finally
             {
@@ -737,8 +737,7 @@ public partial class CompanyAccount : System.Web.UI.Page
             if (Logo != "No Logo Uploaded")
             {
                 STran.Commit();
-                string Pict = Logo;
-                ImgComLogo.ImageUrl = Pict;
+                ImgComLogo.ImageUrl = Logo;
                 ImgComLogo.Visible = true;
             }
             else
@@ -889,7 +888,7 @@ public partial class CompanyAccount : System.Web.UI.Page
         catch (Exception ex)
         {
             Label1.Visible = true;
-            Label1.Text = ex.Message.ToString();
+            Label1.Text = ex.Message;
         }
         finally
         {
@@ -969,7 +968,7 @@ public partial class CompanyAccount : System.Web.UI.Page
         catch (Exception ex)
         {
             Label1.Visible = true;
-            Label1.Text = ex.Message.ToString();
+            Label1.Text = ex.Message;
         }
         finally
         {
@@ -1162,7 +1161,7 @@ public partial class CompanyAccount : System.Web.UI.Page
         catch (Exception ex)
         {
             Label1.Visible = true;
-            Label1.Text = ex.Message.ToString();
+            Label1.Text = ex.Message;
         }
         finally
         {
@@ -1197,7 +1196,7 @@ public partial class CompanyAccount : System.Web.UI.Page
         catch (Exception ex)
         {
             Label1.Visible = true;
-            Label1.Text = ex.Message.ToString();
+            Label1.Text = ex.Message;
         }
         finally
         {
@@ -1228,8 +1227,6 @@ public partial class CompanyAccount : System.Web.UI.Page
             da.SelectCommand = SCmd;
             da.Fill(ds);
 
-            int count = ds.Tables[0].Rows.Count;
-
             if (ds.Tables[0].Rows.Count > 0)
             {
                 drSlotNumber.Visible = true;
@@ -1245,7 +1242,7 @@ public partial class CompanyAccount : System.Web.UI.Page
     catch (Exception ex)
     {
         Label1.Visible = true;
-        Label1.Text = ex.Message.ToString();
+        Label1.Text = ex.Message;
     }
     finally
     {
@@ -1273,7 +1270,7 @@ public partial class CompanyAccount : System.Web.UI.Page
             catch (Exception ex)
             {
                 Label1.Visible = true;
-                Label1.Text = ex.Message.ToString();
+                Label1.Text = ex.Message;
             }
         }
         else
@@ -1313,7 +1310,7 @@ public partial class CompanyAccount : System.Web.UI.Page
         {
             STran.Rollback();
             Label1.Visible = true;
-            Label1.Text = ex.Message.ToString();
+            Label1.Text = ex.Message;
 
         }
         finally
@@ -1429,7 +1426,7 @@ public partial class CompanyAccount : System.Web.UI.Page
         catch (Exception ex)
         {
             Label1.Visible = true;
-            Label1.Text = ex.Message.ToString();
+            Label1.Text = ex.Message;
         }
         finally
         {
@@ -1447,10 +1444,6 @@ public partial class CompanyAccount : System.Web.UI.Page
             if (CanStartExam() == "1")
             {
                 ShowExamIDWhichCanStart();
-                DateTime Dat = DateTime.Now;
-                string now = Dat.ToShortDateString();
-
-                int testexamduration = drSlotNumber.SelectedIndex;
                 string myConnectionCommon = GlobalConnection.common();
 
                 SqlConnection SCon = new SqlConnection(myConnectionCommon);
@@ -1495,24 +1488,19 @@ public partial class CompanyAccount : System.Web.UI.Page
                     SCmd.CommandType = CommandType.StoredProcedure;
                     SCmd.Transaction = STran;
 
-                    SqlParameter p_ExamID = new SqlParameter();
-                    p_ExamID = SCmd.Parameters.Add("@ExamID", SqlDbType.VarChar, 50);
+                    SqlParameter p_ExamID = SCmd.Parameters.Add("@ExamID", SqlDbType.VarChar, 50);
                     p_ExamID.Value = drAllExamID.SelectedItem.Text;
 
-                    SqlParameter p_SlotNo = new SqlParameter();
-                    p_SlotNo = SCmd.Parameters.Add("@SlotNo", SqlDbType.VarChar, 50);
-                    p_SlotNo.Value = drSlotNumber.SelectedValue.ToString();
+                    SqlParameter p_SlotNo = SCmd.Parameters.Add("@SlotNo", SqlDbType.VarChar, 50);
+                    p_SlotNo.Value = drSlotNumber.SelectedValue;
 
-                    SqlParameter p_SlotStartTime = new SqlParameter();
-                    p_SlotStartTime = SCmd.Parameters.Add("@SlotStartTime", SqlDbType.DateTime, 8);
+                    SqlParameter p_SlotStartTime = SCmd.Parameters.Add("@SlotStartTime", SqlDbType.DateTime, 8);
                     p_SlotStartTime.Value = DateTime.Now;
 
-                    SqlParameter p_SlotEndTime = new SqlParameter();
-                    p_SlotEndTime = SCmd.Parameters.Add("@SlotEndTime", SqlDbType.DateTime, 8);
+                    SqlParameter p_SlotEndTime = SCmd.Parameters.Add("@SlotEndTime", SqlDbType.DateTime, 8);
                     p_SlotEndTime.Value = DateTime.Now.AddHours(1);
 
-                    SqlParameter p_SlotStatus = new SqlParameter();
-                    p_SlotStatus = SCmd.Parameters.Add("@SlotStatus", SqlDbType.VarChar, 50);
+                    SqlParameter p_SlotStatus = SCmd.Parameters.Add("@SlotStatus", SqlDbType.VarChar, 50);
                     p_SlotStatus.Value = "0";
 
                     int UpdateExamDetailsStartTime = SCmd.ExecuteNonQuery();
@@ -1560,7 +1548,7 @@ public partial class CompanyAccount : System.Web.UI.Page
                     else
                     {
                         Label1.Visible = true;
-                        Label1.Text = SQLex.Message.ToString();
+                        Label1.Text = SQLex.Message;
                     }
 
                 }
@@ -1568,7 +1556,7 @@ public partial class CompanyAccount : System.Web.UI.Page
                 {
                     STran.Rollback();
                     Label1.Visible = true;
-                    Label1.Text = ex.Message.ToString();
+                    Label1.Text = ex.Message;
                 }
                 finally
                 {
