@@ -302,7 +302,7 @@ public partial class CompanyAccount : System.Web.UI.Page
 
     string fetch_jobid()
     {
-        string ExamID = "";
+        string JobID = "";
         string myConnectionCommon = GlobalConnection.common();
         SqlConnection SCon = new SqlConnection(myConnectionCommon);
         SqlCommand SCmd = null;
@@ -313,7 +313,7 @@ public partial class CompanyAccount : System.Web.UI.Page
             string SelectExamDetails = "select JobID from JobExamDetails where ExamID=@ExamID";
             SCmd = new SqlCommand(SelectExamDetails, SCon);
             SCmd.Parameters.AddWithValue("@ExamID", drAllExamID.SelectedItem.Text);
-            ExamID = (string)SCmd.ExecuteScalar();
+            JobID = (string)SCmd.ExecuteScalar();
         }
         catch (Exception ex)
         {
@@ -329,7 +329,7 @@ public partial class CompanyAccount : System.Web.UI.Page
 
         }
 
-        return ExamID;
+        return JobID;
 
     }
 
@@ -527,10 +527,10 @@ public partial class CompanyAccount : System.Web.UI.Page
         {
             SCon.Open();
             STran = SCon.BeginTransaction();
-            string txtSplit = drExamID.SelectedItem.Text.Substring(0, drExamID.SelectedItem.Text.IndexOf(","));
+            string ExamID = drExamID.SelectedItem.Text.Substring(0, drExamID.SelectedItem.Text.IndexOf(","));
             string DeleteExamResult = "delete from Exam_SelectedCandidate where ExamID=@ExamID";
             SCmd = new SqlCommand(DeleteExamResult, SCon);
-            SCmd.Parameters.AddWithValue("@ExamID", txtSplit);
+            SCmd.Parameters.AddWithValue("@ExamID", ExamID);
             SCmd.Transaction = STran;
             int Delete = SCmd.ExecuteNonQuery();
             if (Delete > 0)
@@ -573,10 +573,10 @@ public partial class CompanyAccount : System.Web.UI.Page
             DataGrid dvcd = new DataGrid();
             dvcd.DataSource = ds;
 
-            string txtSplit = drExamID.SelectedItem.Text.Substring(0, drExamID.SelectedItem.Text.IndexOf(","));
+            string ExamID = drExamID.SelectedItem.Text.Substring(0, drExamID.SelectedItem.Text.IndexOf(","));
             string ExamSlot = drExamID.SelectedItem.Text.Substring(drExamID.SelectedItem.Text.IndexOf(",") + 1, drExamID.SelectedItem.Text.LastIndexOf(",") - drExamID.SelectedItem.Text.IndexOf(",") - 1);
             string ComUid = drExamID.SelectedItem.Text.Substring(drExamID.SelectedItem.Text.LastIndexOf(",") + 1);
-            htw.WriteLine("<font color=red>Back Up Of Table Exam_SelectedCandidate(Result Of Online Exam)</font>" + "<br>" + "<b>" + "<font color=blue>" + "Company ID:" + ComUid + ", Exam ID:" + txtSplit + ", Slot No:" + ExamSlot + "</font>" + "</b>" + "<br>" + "Backup Time:" + DateTime.Now.ToString("dddd, MMMM dd, yyyy h:mm tt"));
+            htw.WriteLine("<font color=red>Back Up Of Table Exam_SelectedCandidate(Result Of Online Exam)</font>" + "<br>" + "<b>" + "<font color=blue>" + "Company ID:" + ComUid + ", Exam ID:" + ExamID + ", Slot No:" + ExamSlot + "</font>" + "</b>" + "<br>" + "Backup Time:" + DateTime.Now.ToString("dddd, MMMM dd, yyyy h:mm tt"));
 
 
             dvcd.HeaderStyle.Font.Bold = true;
@@ -1503,8 +1503,8 @@ public partial class CompanyAccount : System.Web.UI.Page
                     SqlParameter p_SlotStatus = SCmd.Parameters.Add("@SlotStatus", SqlDbType.VarChar, 50);
                     p_SlotStatus.Value = "0";
 
-                    int UpdateExamDetailsStartTime = SCmd.ExecuteNonQuery();
-                    if (UpdateExamDetailsStartTime == 1)
+                    int InsertSlotDetails = SCmd.ExecuteNonQuery();
+                    if (InsertSlotDetails == 1)
                     {
                         string UpdateExamSchedule = "update ExamSchedule set SlotStatus='1' where ExamID=@ExamID and NoOfSlot=@NoOfSlot";
                         SCmd = new SqlCommand(UpdateExamSchedule, SCon);
